@@ -281,6 +281,8 @@ public class BadguyController : MonoBehaviour {
 
 		health = 2;
 		fallSpeed = 2f;
+		landDelay = 0.2f;
+		inRangeTimer = 0f;
 		// The fall pause is 0.4 to 0.6 s and the walking speed is 1.8 to 2.8 units/s, so robbers
 		// fall out of step with each other.
 		fallDelay = Random.Range(0.4f, 0.6f);
@@ -321,6 +323,7 @@ public class BadguyController : MonoBehaviour {
 			anim.Play ("BadguyClimbANIM");
 			//hasnt landed yet
 			hitGround = false;
+			StartCoroutine(RopeDelay());
 		}
 	}
 

@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 
     // Google Stuff
     public static bool showLeaderboard;
-    private string leaderboard = "YOUR_LEADERBOARD_ID";
+    private string leaderboard = GPGSIds.leaderboard_total_money_leaderboard;
 
     GameObject loginObj;
     GameObject logoutObj;
@@ -505,9 +505,8 @@ public class GameManager : MonoBehaviour
             // maximum.
             if (randAdCount == randAdMax)
             {
-                // The int overload excludes the upper bound, so this always yields 1 and an ad
-                // follows every later loss.
-                randAdMax = UnityEngine.Random.Range(1, 2);       // How many losses it takes to view the ad
+                // The int overload excludes the upper bound, so this picks 1 or 2.
+                randAdMax = UnityEngine.Random.Range(1, 3);       // How many losses it takes to view the ad
                 randAdCount = 0;
                 ShowAd();
             }
@@ -559,6 +558,7 @@ public class GameManager : MonoBehaviour
 
         ChangeLeaderboardScore(totalToSave);
 
+        nekweekButton.SetActive(true);
     }
 
     void ChangeLeaderboardScore(int newScore)
