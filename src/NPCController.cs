@@ -259,6 +259,7 @@ public class NPCController : MonoBehaviour
 
             else if (transform.position.x <= -10f)
             {
+                inLine = false;
                 gameObject.SetActive(false);
             }
 
@@ -362,11 +363,10 @@ public class NPCController : MonoBehaviour
     IEnumerator AddBlastoDelay()
     {
         TellerScript teller = GameObject.Find("TELLER").GetComponent<TellerScript>();
-        int blastoPos = (int)player.posInLine;
 
         // Takes the player out of its queue slot and adds it again at the end shortly afterwards,
         // sending the player to the back.
-        teller.pooledInLine.Remove(teller.pooledInLine[blastoPos]);
+        teller.pooledInLine.Remove(player.gameObject);
 
         behindBlasto = false;
 
