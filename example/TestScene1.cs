@@ -112,6 +112,7 @@ public static class TestScene1
         TellerScript teller = Make("TELLER", 6.2f).AddComponent<TellerScript>();
         teller.normSprite = new Sprite { name = "normSprite" };
         teller.helpSprite = new Sprite { name = "helpSprite" };
+        teller.pooledInLine = new System.Collections.Generic.List<GameObject>();
         Make("deskSPRITE", 6f).AddComponent<SpriteRenderer>().sprite = teller.normSprite;
         Make("CHEQUE", 5.6f).AddComponent<SpriteRenderer>().enabled = false;
         Box(Make("DeskL", -6f), 0.5f, 2f);
