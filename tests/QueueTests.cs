@@ -112,4 +112,39 @@ public class QueueTests : GameTest
         Assert.True(warned);
         Assert.True(Teller.pooledInLine.IndexOf(behind.gameObject) < Teller.pooledInLine.IndexOf(Player.gameObject));
     }
+
+    [Fact]
+    public void ACustomerServedAndPooledJoinsTheLineAgainWhenSpawnedAnew()
+    {
+        StartRound();
+        NoRobbers();
+        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
+        GameObject npc = Teller.pooledInLine.Last();
+        npc.GetComponent<NPCController>().posInLine = 50;
+        Teller.pooledInLine.Remove(npc);
+        Assert.True(WaitFor(() => !npc.activeSelf, 15f));
+
+        Find<SpawnerScript>("_SCENE").SpawnNPC();
+
+        Assert.True(npc.activeSelf);
+        Assert.True(WaitFor(() => Teller.pooledInLine.Contains(npc), 12f));
+    }
+
+    [Fact]
+    public void ACutInRightAfterTheTellerServesMovesOnlyThePlayerToTheBack()
+    {
+        StartRound();
+        NoRobbers();
+        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
+        NPCController behind = Teller.pooledInLine.Last().GetComponent<NPCController>();
+        Assert.True(WaitFor(() => behind.behindBlasto, 10f));
+        behind.moveupTimer = 0.39f;
+        Set(Teller, "occupiedTimer", 0.01f);
+
+        Do("left", "wait 0.5");
+
+        Assert.Single(Teller.pooledInLine, o => o == Player.gameObject);
+        Assert.Contains(behind.gameObject, Teller.pooledInLine);
+        Assert.Same(Player.gameObject, Teller.pooledInLine.Last());
+    }
 }
