@@ -46,12 +46,12 @@ public static class Play
                 break;
             case "left":
             case "right":
-                Host.Press(words[0] == "left" ? "Left" : "Right");
-                Host.Press("Horizontal");
+                Host.Button(words[0] == "left" ? "Left" : "Right");
+                Host.Button("Horizontal");
                 Host.Frame();
                 break;
             case "key":
-                Host.Press(arg);
+                Host.Key(arg);
                 Host.Frame();
                 break;
             case "press":

@@ -50,7 +50,7 @@ public class RoundEndTests : GameTest
     }
 
     [Fact]
-    public void NextWeekKeepsTheStreakAndStartsByItselfWhileRetryClearsIt()
+    public void NextWeekKeepsTheStreakStartsByItselfAndOpensTheLeaderboard()
     {
         int saved = 100 + Win();
         Do("wait 1.5", "press GoNextWeekButton", "wait 0.1");
@@ -62,18 +62,16 @@ public class RoundEndTests : GameTest
         Do("wait 1.2");
         Assert.True(GameManager.inGame && PlayerController.canMove);
         Assert.False(Shown("TITLESCREEN"));
-
-        Do("press RetryButton", "wait 1.5");
-        Assert.Equal(0, GameManager.difficulty);
-        Assert.True(Shown("TITLESCREEN"));
-        Assert.False(GameManager.inGame);
     }
 
-    [Fact]
-    public void NextDayClearsTheStreakAndBringsBackTheTitle()
+    [Theory]
+    [InlineData("RetryButton")]
+    [InlineData("NextDayButton")]
+    public void RetryAndNextDayClearTheStreakAndBringBackTheTitle(string button)
     {
         GameManager.difficulty = 3;
-        Do("press NextDayButton", "wait 1.5");
+        StartRound();
+        Do("press " + button, "wait 1.5");
         Assert.Equal(0, GameManager.difficulty);
         Assert.True(Shown("TITLESCREEN"));
         Assert.False(GameManager.inGame);
@@ -145,12 +143,14 @@ public class RoundEndTests : GameTest
     }
 
     [Fact]
-    public void AnUnpaidPurchaseOrAProductNeverAddedLeavesTheAdsOn()
+    public void AnUnpaidPurchaseARestoreOffApplePlatformsOrAProductNeverAddedLeavesTheAdsOn()
     {
         Do("press DonateButton");
         Assert.True(Game.showAds);
         Assert.False(PlayerPrefs.HasKey("HideAds"));
         Assert.True(Find<Button>("DonateButton").interactable);
+
+        Assert.Contains("Not supported on this platform", Output(() => Do("press RestoreButton"), errors: true));
 
         UnityPurchasing.paid = true;
         Assert.Contains("Not purchasing product", Output(() => Find<Purchaser>("_SCENE").BuyConsumable(), errors: true));

@@ -271,11 +271,9 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static void Press(string buttonOrKey)
-        {
-            Input.buttons.Add(buttonOrKey);
-            Input.keys.Add(buttonOrKey);
-        }
+        public static void Button(string buttonName) => Input.buttons.Add(buttonName);
+
+        public static void Key(string name) => Input.keys.Add(name);
 
         public static void Mouse(bool down, Vector3 position)
         {
