@@ -7,6 +7,15 @@ public class QueueTests : GameTest
 {
     static float X => Player.transform.position.x;
 
+    // A quiet round until the first new customer has joined the back of the line.
+    static GameObject NewCustomerAtTheBack()
+    {
+        StartRound();
+        NoRobbers();
+        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
+        return Teller.pooledInLine.Last();
+    }
+
     [Fact]
     public void ArrowsAndTapsMoveThePlayerWithPunchesThenBackToTheSlot()
     {
@@ -68,10 +77,7 @@ public class QueueTests : GameTest
     [Fact]
     public void ANewCustomerWalksInAndJoinsTheBack()
     {
-        StartRound();
-        NoRobbers();
-
-        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
+        NewCustomerAtTheBack();
 
         Do("wait 3");
         NPCController npc = Teller.pooledInLine.Last().GetComponent<NPCController>();
@@ -94,9 +100,7 @@ public class QueueTests : GameTest
     [Fact]
     public void WhileThePlayerKeepsMovingTheCustomerBehindCutsInAndThePlayerGoesToTheBack()
     {
-        StartRound();
-        NoRobbers();
-        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
+        NewCustomerAtTheBack();
         Do("wait 3");
         NPCController behind = Teller.pooledInLine.Last().GetComponent<NPCController>();
 
@@ -116,10 +120,7 @@ public class QueueTests : GameTest
     [Fact]
     public void ACustomerServedAndPooledJoinsTheLineAgainWhenSpawnedAnew()
     {
-        StartRound();
-        NoRobbers();
-        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
-        GameObject npc = Teller.pooledInLine.Last();
+        GameObject npc = NewCustomerAtTheBack();
         npc.GetComponent<NPCController>().posInLine = 50;
         Teller.pooledInLine.Remove(npc);
         Assert.True(WaitFor(() => !npc.activeSelf, 15f));
@@ -133,10 +134,7 @@ public class QueueTests : GameTest
     [Fact]
     public void ACutInRightAfterTheTellerServesMovesOnlyThePlayerToTheBack()
     {
-        StartRound();
-        NoRobbers();
-        Assert.True(WaitFor(() => Teller.pooledInLine.Last().name == "NPC(Clone)", 25f));
-        NPCController behind = Teller.pooledInLine.Last().GetComponent<NPCController>();
+        NPCController behind = NewCustomerAtTheBack().GetComponent<NPCController>();
         Assert.True(WaitFor(() => behind.behindBlasto, 10f));
         behind.moveupTimer = 0.39f;
         Set(Teller, "occupiedTimer", 0.01f);

@@ -92,7 +92,7 @@ namespace UnityEngine
             activeSelf = value;
             if (!value)
             {
-                foreach (GameObject o in Hierarchy()) o.GetBehaviours().ToList().ForEach(b => b.routines.Clear());
+                foreach (GameObject o in Hierarchy()) o.StopCoroutines();
             }
             else if (inScene && !Host.loading)
             {
@@ -106,6 +106,11 @@ namespace UnityEngine
             new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Hierarchy()));
 
         internal IEnumerable<MonoBehaviour> GetBehaviours() => components.OfType<MonoBehaviour>();
+
+        internal void StopCoroutines()
+        {
+            foreach (MonoBehaviour b in GetBehaviours()) b.routines.Clear();
+        }
     }
 
     public class Component : Object
@@ -251,7 +256,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             pendingScene = null;
-            foreach (GameObject o in objects) o.GetBehaviours().ToList().ForEach(b => b.routines.Clear());
+            foreach (GameObject o in objects) o.StopCoroutines();
             objects.Clear();
             Physics.contacts.Clear();
             loading = true;
