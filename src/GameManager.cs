@@ -689,6 +689,7 @@ public class GameManager : MonoBehaviour
 
     public void HitRetryButton()
     {
+        lost = false;
         inGame = false;
         onIntro = false;
         playedIntro = false;

@@ -105,7 +105,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
     if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_REMOVE_ADS, StringComparison.Ordinal))
     {
       Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-      GetComponent<GameManager>().HitRemoveAdsButton();
+      GameObject.Find("_SCENE").GetComponent<GameManager>().HitRemoveAdsButton();
     }
     else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumable, StringComparison.Ordinal))
     {

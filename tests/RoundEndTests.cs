@@ -69,12 +69,24 @@ public class RoundEndTests : GameTest
     [InlineData("NextDayButton")]
     public void RetryAndNextDayClearTheStreakAndBringBackTheTitle(string button)
     {
-        GameManager.difficulty = 3;
+        // Retry is pressed from the pause screen, next day without a pause.
+        string pause = button == "RetryButton" ? "press PauseButton" : "wait 0";
         StartRound();
-        Do("press " + button, "wait 1.5");
-        Assert.Equal(0, GameManager.difficulty);
+        Game.LoseGame();
+        Do("wait 2.5", pause, "press " + button, "wait 1.5");
         Assert.True(Shown("TITLESCREEN"));
         Assert.False(GameManager.inGame);
+
+        float x = Player.transform.position.x;
+        Do("key space", "wait 0.5", "left", "wait 0.3");
+        Assert.True(Player.transform.position.x < x - 0.2f);
+        NoRobbers();
+        Assert.True(WaitFor(() => GameManager.chequeCashed, 70f));
+        Assert.Equal(1, GameManager.difficulty);
+
+        Do("wait 1.5", pause, "press " + button, "wait 1.5");
+        Assert.Equal(0, GameManager.difficulty);
+        Assert.True(Shown("TITLESCREEN"));
     }
 
     [Fact]
@@ -130,7 +142,7 @@ public class RoundEndTests : GameTest
     public void APaidDonationRemovesTheAdsForThisAndLaterLaunches()
     {
         UnityPurchasing.paid = true;
-        Do("press OptionsButton", "press DonateButton");
+        Do("press RetryButton", "wait 0.1", "press OptionsButton", "press DonateButton");
 
         Assert.False(Game.showAds);
         Assert.True(PlayerPrefs.HasKey("HideAds"));
