@@ -38,6 +38,7 @@ public class BadguyController : MonoBehaviour {
 
 	private bool stolenMoney = false;
 	private float inRangeTimer = 0f;
+	private bool inRange = false;
 
 	public bool tutBadguy = false;
 
@@ -212,6 +213,7 @@ public class BadguyController : MonoBehaviour {
 				//if badguy close to teller, and not in range already
 				if (transform.position.x >= 4.5f && !TellerScript.badguyInRange) {
 					TellerScript.badguyInRange = true;
+					inRange = true;
 					//badguy audio FOUND SOMEWHERE TO PUT MONEY
 					audioSource.clip = putDaMoney;
 					audioSource.Play ();
@@ -240,7 +242,7 @@ public class BadguyController : MonoBehaviour {
 			if (!dead && health <= 0) {
 				// dead is set before the coroutine starts so that Dead runs only once.
 				dead = true;
-				TellerScript.badguyInRange = false;
+				if (inRange) TellerScript.badguyInRange = false;
 				StartCoroutine(Dead());
 			}
 		}
@@ -283,6 +285,9 @@ public class BadguyController : MonoBehaviour {
 		fallSpeed = 2f;
 		landDelay = 0.2f;
 		inRangeTimer = 0f;
+		inRange = false;
+		stolenMoney = false;
+		anim.SetBool("Bag", false);
 		// The fall pause is 0.4 to 0.6 s and the walking speed is 1.8 to 2.8 units/s, so robbers
 		// fall out of step with each other.
 		fallDelay = Random.Range(0.4f, 0.6f);

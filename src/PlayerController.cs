@@ -354,7 +354,7 @@ public class PlayerController : MonoBehaviour
                 } else if (transform.position.x > linePos && transform.position.y > -0.1f) {
                     transform.position -= new Vector3(0, 0.2f, 0) * Time.deltaTime;
                     if (anim.GetBool("GetIn") == true) {
-                        anim.SetBool("GetIn", true);
+                        anim.SetBool("GetIn", false);
                     }
                 } else {
                     if (anim.GetBool("GetIn") == true) {

@@ -41,12 +41,13 @@ public class PoolScript : MonoBehaviour {
 
 	void Awake () {
 		current = this;
+		CreatePools();
 	}
 
 	/// <summary>
-	/// Prefabs are filled in at Start, so any request made before this runs finds a null list.
+	/// Fills the pools from Awake, before any Start can make a request.
 	/// </summary>
-	void Start () {
+	void CreatePools () {
 		pooledNPCs = new List<GameObject>();
 		for(int i = 0; i  < NPCsAmount; i++){
 			GameObject obj = (GameObject)Instantiate(NPC1);

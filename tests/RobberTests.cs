@@ -94,6 +94,8 @@ public class RobberTests : GameTest
     [Fact]
     public void ARobberReusedFromThePoolStandsFiveSecondsAtTheCounterAgain()
     {
+        Host.LoadScene("TestScene1");
+        Assert.NotNull(PoolScript.current.GetPooledBadguy());
         StartRound();
         BadguyController robber = WaitForRobber(AtCounter, 20f);
         NoRobbers();
@@ -111,5 +113,11 @@ public class RobberTests : GameTest
         Assert.False(GameManager.lost);
         Do("wait 0.4");
         Assert.True(GameManager.lost);
+
+        Assert.True(WaitFor(() => !robber.gameObject.activeSelf, 6f));
+        Find<SpawnerScript>("_SCENE").SpawnFirstBadguy();
+        Do("wait 2.1");
+        Assert.False(robber.anim.GetBool("Bag"));
+        Assert.True(WaitFor(() => AtCounter(robber), 10f));
     }
 }
