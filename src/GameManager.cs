@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
     TellerScript tellerScript;
 
     // Next week button
-    GameObject nekweekButton;
+    GameObject nextWeekButton;
 
     // Total game time
     public static float totalTime;
@@ -108,8 +108,8 @@ public class GameManager : MonoBehaviour
     {
         // Beginning of game things
         tellerScript = GameObject.Find("TELLER").GetComponent<TellerScript>();
-        nekweekButton = GameObject.Find("GoNextWeekButton").gameObject;
-        nekweekButton.SetActive(false);
+        nextWeekButton = GameObject.Find("GoNextWeekButton").gameObject;
+        nextWeekButton.SetActive(false);
         minuteHand = GameObject.Find("MinuteHand").transform;
         hourHand = GameObject.Find("HourHand").transform;
         clockAudio = minuteHand.GetComponent<AudioSource>();
@@ -157,7 +157,7 @@ public class GameManager : MonoBehaviour
     }
 
 
-    IEnumerator AutoButter()
+    IEnumerator PlaySplash()
     {
         GameObject.Find("JalbeVelBlack").GetComponent<Animator>().SetBool("Hidden", false);
         yield return new WaitForSeconds(1f);
@@ -205,10 +205,10 @@ public class GameManager : MonoBehaviour
     {
 
         // The splash plays once per app run because the flag is static and survives scene reloads;
-        // AutoButter sets it after roughly 1.25 seconds.
+        // PlaySplash sets it after roughly 1.25 seconds.
         if (!playedJalbevel)
         {
-            StartCoroutine(AutoButter());
+            StartCoroutine(PlaySplash());
             GameObject.Find("JalbeVelBlack").GetComponent<Animator>().SetBool("Hidden", false);
         }
 
@@ -520,7 +520,7 @@ public class GameManager : MonoBehaviour
 
         yield return new WaitForSeconds(.4f);
 
-        nekweekButton.SetActive(true);
+        nextWeekButton.SetActive(true);
     }
 
     public void DoEndShit()
@@ -558,7 +558,7 @@ public class GameManager : MonoBehaviour
 
         ChangeLeaderboardScore(totalToSave);
 
-        nekweekButton.SetActive(true);
+        nextWeekButton.SetActive(true);
     }
 
     void ChangeLeaderboardScore(int newScore)
