@@ -173,8 +173,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
 
-            // Local function: this needs C# 7 or later, even though the runtime profile is old. It
-            // repeats the keyboard Right branch for mouse and touch taps.
+            // Repeats the keyboard Right branch for mouse and touch taps.
             void Move()
             {
                 if (moveAmount < 3.0f)
